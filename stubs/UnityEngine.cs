@@ -46,6 +46,7 @@ namespace UnityEngine
 
 	public class WWW
 	{
+		static readonly HttpClient client = new();
 		public string text = "", error = "";
 		public Texture2D texture;
 
@@ -53,7 +54,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				var body = new HttpClient().GetByteArrayAsync(url).GetAwaiter().GetResult();
+				var body = client.GetByteArrayAsync(url).GetAwaiter().GetResult();
 				text = Encoding.UTF8.GetString(body);
 				texture = new Texture2D();
 			}
