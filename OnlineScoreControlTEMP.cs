@@ -12,7 +12,6 @@ public class OnlineScoreControlTEMP : MonoBehaviour {
 
 
 	string secretKey = "SECRET_KEY_PLACEHOLDER";
-	//
 	string addScoreUrl = "http://www.scores-host.example/iphone/scores/scores.php?action=submit&return=rank&";
 	/// <summary>
 	/// Both URLs end with "&amp;" so query parameters can be appended directly.

@@ -99,7 +99,7 @@ public class PromoControl : MonoBehaviour
 			}
 			else
 			{
-				var tempStringArr = rawText.Split(char.Parse("|"));
+				var tempStringArr = rawText.Split('|');
 				if (tempStringArr.Length != 5)
 				{
 					PromoControl.PromoDone();
@@ -108,7 +108,7 @@ public class PromoControl : MonoBehaviour
 				{
 					this.amount = UnityBuiltins.parseInt(tempStringArr[0]);
 					PromoControl.offerURL = tempStringArr[1];
-					PromoControl.offer = string.Empty + tempStringArr[2];
+					PromoControl.offer = tempStringArr[2];
 					this.noString = tempStringArr[3];
 					PromoControl.yesString = tempStringArr[4];
 					status = "loaded";
